@@ -6,6 +6,7 @@ public partial class SpawnManager : MonoBehaviour
 {
     private ObjectPooler objectPooler;
     private int randomPos;
+    private Vector3 nextPos;
     private int lastrandomPos;
     private int lastrandomObj;
     private Queue<GameObject> twoQueue;
