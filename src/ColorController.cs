@@ -119,7 +119,7 @@ public class ColorController: MonoBehaviour
             }
         }
 
-        // This balance is what purchases are checked against and subtracted from.
+        // Each purchase reads the saved balance again, as the car shop may have spent from it.
         PlayerData data = SaveSystem.LoadPlayer();
 
         money = data.money;
@@ -185,6 +185,7 @@ public class ColorController: MonoBehaviour
 
         if (!colorDictionary[key].bought)
         {
+            money = SaveSystem.LoadPlayer().money;
             var price = colorDictionary[key].price;
             // A price equal to the balance is allowed and leaves 0.
             if (price > money)
@@ -231,8 +232,8 @@ public class ColorController: MonoBehaviour
     }
 
     /// <summary>
-    /// Lowers the shown amount by 50 every 0.01 s of scaled time. For example, a price of 500 takes
-    /// 10 steps.
+    /// Lowers the shown amount by 50 every 0.01 s of scaled time, then shows the balance. For example,
+    /// a price of 500 takes 10 steps.
     /// </summary>
     IEnumerator WaitForSec()
     {
@@ -242,6 +243,7 @@ public class ColorController: MonoBehaviour
             tmp_money = tmp_money - 50;
             moneyText.text = tmp_money.ToString();
         }
+        moneyText.text = money.ToString();
     }
 
     /// <summary>

@@ -102,7 +102,7 @@ public class GameManager : MonoBehaviour
 
         if (SaveSystem.LoadSound() == null)
         {
-            SaveSystem.SaveSound(true);
+            SaveSystem.SaveSound(false);
         }
 
         else

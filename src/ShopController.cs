@@ -136,6 +136,7 @@ public class ShopController : MonoBehaviour
 
         if (!shopDictionary[key].bought)
         {
+            money = SaveSystem.LoadPlayer().money;
 
             if (shopDictionary[key].price > money)
             {
