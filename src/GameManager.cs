@@ -47,6 +47,7 @@ public class GameManager : MonoBehaviour
                 if (i.equipped)
                 {
                     gameObj = Instantiate(Resources.Load("Prefabs/Cars/" + i.itemTag)) as GameObject;
+                    gameObj.name = i.itemTag;
                 }
 
             }

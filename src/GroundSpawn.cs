@@ -43,7 +43,7 @@ public class GroundSpawn : MonoBehaviour
             
         }
 
-        // gavePoint is set once and never cleared here, so each instance awards its 50 only once.
+        // gavePoint is cleared by resetCount, so a section awards its 50 once each time it is used.
         if(other.gameObject.tag == "PlayerCollider" && !gavePoint)
         {
             gavePoint = true;
@@ -67,6 +67,7 @@ public class GroundSpawn : MonoBehaviour
     public void resetCount()
     {
         count = 0;
+        gavePoint = false;
     }
 
     /// <summary>

@@ -52,7 +52,7 @@ namespace UnityEngine
             }
             foreach (MonoBehaviour b in Running())
             {
-                if (b.live)
+                if (b.live && b.started)
                 {
                     b.Message("Update");
                 }
