@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using Xunit;
@@ -155,6 +156,34 @@ public class GameSceneTests : GameTest
             Assert.NotEqual(previous, current.transform.position);
             previous = here;
         }
+    }
+
+    /// <summary>
+    /// Where the rolled way is closed after a section, the way and the section are fixed by the way it came.
+    /// </summary>
+    [Theory]
+    [InlineData(5, 1, 1, 20f, 0f, 2)]
+    [InlineData(6, 1, 2, -20f, 0f, 1)]
+    [InlineData(7, 4, 3, 0f, -20f, 7)]
+    public void ClosedWayTurnsOntoTheSectionFixedForIt(int lastObj, int lastPos, int rolled, float x, float z, int shape)
+    {
+        Play();
+        int[] ahead = new[] { new[] { 1, 2, 3 }, new[] { 1, 2, 4 }, new[] { 1, 3, 4 }, new[] { 2, 3, 4 } }[lastPos - 1];
+        int seed = 0;
+        do
+        {
+            UnityEngine.Random.InitState(++seed);
+            UnityEngine.Random.Range(1, 5);
+        }
+        while (ahead[UnityEngine.Random.Range(0, 3)] != rolled);
+        UnityEngine.Random.InitState(seed);
+        typeof(SpawnManager).GetField("lastrandomObj", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Spawner, lastObj);
+        typeof(SpawnManager).GetField("lastrandomPos", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(Spawner, lastPos);
+
+        Spawner.objectSpawn(Find("FirstGround"));
+        GameObject next = Sections().Single(s => s.transform.position.Equals(new Vector3(x, 0f, z)));
+        int variant = int.Parse(next.name.Replace("Ground", "").Replace("(Clone)", ""));
+        Assert.Equal(shape, variant <= 8 ? variant : (variant - 9) / 5 + 1);
     }
 
     [Fact]

@@ -83,9 +83,9 @@ public partial class SpawnManager : MonoBehaviour
                 if (lastrandomPos == 3) { randomPos = 4; randomObj = 1; }
                 if (lastrandomPos == 4) { randomPos = 2; randomObj = 5; }
             }
-            if (randomPos == 2) randomObj = PickRandom(1, 2, 4, 5, 6);
-            if (randomPos == 3) randomObj = PickRandom(1, 2, 3, 5, 7);
-            if (randomPos == 4) randomObj = PickRandom(1, 2, 3, 4, 6, 7, 8);
+            else if (randomPos == 2) randomObj = PickRandom(1, 2, 4, 5, 6);
+            else if (randomPos == 3) randomObj = PickRandom(1, 2, 3, 5, 7);
+            else if (randomPos == 4) randomObj = PickRandom(1, 2, 3, 4, 6, 7, 8);
         }
         if (lastrandomObj == 6)
         {
@@ -97,7 +97,7 @@ public partial class SpawnManager : MonoBehaviour
                 if (lastrandomPos == 3) { randomPos = 1; randomObj = 4; }
                 if (lastrandomPos == 4) { randomPos = 3; randomObj = 4; }
             }
-            if (randomPos == 3) randomObj = PickRandom(1, 2, 3, 4, 5, 7, 8);
+            else if (randomPos == 3) randomObj = PickRandom(1, 2, 3, 4, 5, 7, 8);
             if (randomPos == 4) randomObj = PickRandom(1, 3, 4, 6, 8);
         }
         if (lastrandomObj == 7)
@@ -111,7 +111,7 @@ public partial class SpawnManager : MonoBehaviour
                 if (lastrandomPos == 3) { randomPos = 4; randomObj = 2; }
                 if (lastrandomPos == 4) { randomPos = 4; randomObj = 7; }
             }
-            if (randomPos == 4) randomObj = PickRandom(2, 3, 4, 7, 8);
+            else if (randomPos == 4) randomObj = PickRandom(2, 3, 4, 7, 8);
         }
         if (lastrandomObj == 8)
         {
