@@ -80,7 +80,7 @@ namespace UnityEngine
 
         static List<MonoBehaviour> Running()
         {
-            return objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+            return objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).Where(b => b.live).ToList();
         }
 
         static void Send(Collider collider, string method, Collider other)
