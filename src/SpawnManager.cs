@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-public partial class SpawnManager : MonoBehaviour
+public class SpawnManager : MonoBehaviour
 {
     private ObjectPooler objectPooler;
     private int randomPos;
@@ -241,15 +241,5 @@ public partial class SpawnManager : MonoBehaviour
                 }
             }
         }
-    }
-}
-
-namespace UnityEngine.AI
-{
-    public enum CollectObjects
-    {
-        All,
-        Volume,
-        Children,
     }
 }

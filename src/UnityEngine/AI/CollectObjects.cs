@@ -1,0 +1,9 @@
+namespace UnityEngine.AI
+{
+    public enum CollectObjects
+    {
+        All,
+        Volume,
+        Children,
+    }
+}
