@@ -1,17 +1,15 @@
-using System.Runtime.InteropServices;
 using UnityEngine;
 using UnityEngine.Networking;
 
 namespace Unity
 {
-    [StructLayout(LayoutKind.Auto, CharSet = CharSet.Auto)]
     public class GeneratedNetworkCode
     {
         public static void _ReadStructSyncListVehicleTransform_RCC_UNetNetwork(NetworkReader reader, global::RCC_UNetNetwork.SyncListVehicleTransform instance)
         {
             ushort num = reader.ReadUInt16();
             instance.Clear();
-            for (ushort i = 0; i < num; i = (ushort)(i + 1))
+            for (ushort i = 0; i < num; i++)
             {
                 instance.AddInternal(instance.DeserializeItem(reader));
             }
@@ -21,7 +19,7 @@ namespace Unity
         {
             ushort count = value.Count;
             writer.Write(count);
-            for (ushort i = 0; i < count; i = (ushort)(i + 1))
+            for (ushort i = 0; i < count; i++)
             {
                 value.SerializeItem(writer, value.GetItem(i));
             }
@@ -31,7 +29,7 @@ namespace Unity
         {
             ushort num = reader.ReadUInt16();
             instance.Clear();
-            for (ushort i = 0; i < num; i = (ushort)(i + 1))
+            for (ushort i = 0; i < num; i++)
             {
                 instance.AddInternal(instance.DeserializeItem(reader));
             }
@@ -41,9 +39,9 @@ namespace Unity
         {
             ushort count = value.Count;
             writer.Write(count);
-            for (ushort i = 0; i < count; i = (ushort)(i + 1))
+            for (ushort i = 0; i < count; i++)
             {
-                value.SerializeItem(writer, value.GetItem((int)i));
+                value.SerializeItem(writer, value.GetItem(i));
             }
         }
 
@@ -56,15 +54,15 @@ namespace Unity
             }
             ushort num = (ushort)value.Length;
             writer.Write(num);
-            for (ushort i = 0; i < value.Length; i = (ushort)(i + 1))
+            for (ushort i = 0; i < value.Length; i++)
             {
-                writer.Write(value[(int)i]);
+                writer.Write(value[i]);
             }
         }
 
         public static float[] _ReadArraySingle_None(NetworkReader reader)
         {
-            int num = (int)reader.ReadUInt16();
+            int num = reader.ReadUInt16();
             if (num == 0)
             {
                 return new float[0];
@@ -81,7 +79,7 @@ namespace Unity
         {
             ushort num = reader.ReadUInt16();
             instance.Clear();
-            for (ushort i = 0; i < num; i = (ushort)(i + 1))
+            for (ushort i = 0; i < num; i++)
             {
                 instance.AddInternal(instance.DeserializeItem(reader));
             }
@@ -91,9 +89,9 @@ namespace Unity
         {
             ushort count = value.Count;
             writer.Write(count);
-            for (ushort i = 0; i < count; i = (ushort)(i + 1))
+            for (ushort i = 0; i < count; i++)
             {
-                value.SerializeItem(writer, value.GetItem((int)i));
+                value.SerializeItem(writer, value.GetItem(i));
             }
         }
 
@@ -101,7 +99,7 @@ namespace Unity
         {
             ushort num = reader.ReadUInt16();
             instance.Clear();
-            for (ushort i = 0; i < num; i = (ushort)(i + 1))
+            for (ushort i = 0; i < num; i++)
             {
                 instance.AddInternal(instance.DeserializeItem(reader));
             }
@@ -111,9 +109,9 @@ namespace Unity
         {
             ushort count = value.Count;
             writer.Write(count);
-            for (ushort i = 0; i < count; i = (ushort)(i + 1))
+            for (ushort i = 0; i < count; i++)
             {
-                value.SerializeItem(writer, value.GetItem((int)i));
+                value.SerializeItem(writer, value.GetItem(i));
             }
         }
 
@@ -247,9 +245,9 @@ namespace Unity
             }
             ushort num = (ushort)value.Length;
             writer.Write(num);
-            for (ushort i = 0; i < value.Length; i = (ushort)(i + 1))
+            for (ushort i = 0; i < value.Length; i++)
             {
-                writer.Write(value[(int)i]);
+                writer.Write(value[i]);
             }
         }
 
