@@ -4,7 +4,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 
-public class LeftTurnBtn : MonoBehaviour, UnityEngine.EventSystems.IPointerDownHandler, UnityEngine.EventSystems.IPointerUpHandler
+public class LeftTurnBtn : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
 {
     public UnityEvent onLongClick;
     bool pointerDown;
