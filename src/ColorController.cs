@@ -141,8 +141,8 @@ public class ColorController: MonoBehaviour
             //이미 구입했으니 equip으로 설정해주기만 하면됨
             foreach (Colour i in colorItems)
             {
-                // Every item is cleared first so that only the key's item is equipped after line
-                // 215.
+                // Every item is cleared first so that, in the end, only the key's item is
+                // equipped.
                 i.equipped = false;
 
 
